@@ -1,0 +1,10 @@
+namespace LORRIVEX.Framework.CommunicationInterfaces
+{
+    /// <summary>
+    /// Event data wrapping a single interface command.
+    /// </summary>
+    public class CommunicationEventArgs
+    {
+        public IInterfaceCommand Command { get; set; }
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+using LORRIVEX.Framework.Exceptions;
+
+namespace LORRIVEX.Framework.CommunicationInterfaces.Exceptions
+{
+	[Serializable]
+	public class CommunicationInterfaceCouldNotSendCommandException : FrameworkException
+	{
+		#region Public Constructors
+
+		/// <summary>
+		/// Signals that a command could not be sent; the code and message go unchanged to
+		/// FrameworkException.
+		/// </summary>
+		public CommunicationInterfaceCouldNotSendCommandException( int errorCode, string message )
+			: base( errorCode, message )
+		{
+		}
+
+		#endregion Public Constructors
+	}
+}

@@ -1,0 +1,22 @@
+using System;
+using LORRIVEX.Framework.Exceptions;
+
+namespace LORRIVEX.Framework.CommunicationInterfaces.Exceptions
+{
+	[Serializable]
+	public class CommunicationInterfaceNotConnectedException : FrameworkException
+	{
+		#region Public Constructors
+
+		/// <summary>
+		/// Signals that the channel is not connected; the code and message pass straight to
+		/// FrameworkException.
+		/// </summary>
+		public CommunicationInterfaceNotConnectedException( int errorCode, string message )
+			: base( errorCode, message )
+		{
+		}
+
+		#endregion Public Constructors
+	}
+}
