@@ -2,7 +2,6 @@
 
 using System;
 using System.Windows.Threading;
-using LORRIVEX.Framework.LanguageFactory;
 using System.Globalization;
 
 #endregion

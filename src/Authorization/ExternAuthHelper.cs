@@ -21,7 +21,7 @@ namespace LORRIVEX.Framework.Authorization
             {
                 switch (configuration.SelectedAuthenticationType)
                 {
-                    case ExternAuthSettings.AuthenticationType.AD:
+                    case ExternAuthSettings.AuthenticationType.Domain:
 
                         // Container limits domain searches to that container when given.
                         if (!String.IsNullOrWhiteSpace(configuration.Container))

@@ -9,7 +9,7 @@ namespace LORRIVEX.Framework.CommunicationInterfaces
     /// <summary>
     /// Description of CommunicationEventArgs.
     /// </summary>
-    public class CommunicationEventArgs:EventArgs
+    public partial class CommunicationEventArgs:EventArgs
     {
         public CommunicationEventArgs()
         {

@@ -3,7 +3,7 @@ namespace LORRIVEX.Framework.CommunicationInterfaces
     /// <summary>
     /// Event data wrapping a single interface command.
     /// </summary>
-    public class CommunicationEventArgs
+    public partial class CommunicationEventArgs
     {
         public IInterfaceCommand Command { get; set; }
     }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
-using LORRIVEX.Framework.Database.Entities;
 using System;
 
 namespace LORRIVEX.Framework.Database

@@ -1,4 +1,5 @@
 using LORRIVEX.Framework.Database;
+using Castle.MicroKernel;
 using Castle.Windsor;
 using Castle.MicroKernel.Registration;
 
@@ -32,11 +33,11 @@ namespace LORRIVEX.Framework.Database
                                        
             // The anonymous object supplies constructor arguments by name; the names uow and
             // repository must match the manager's constructor parameters.
-            return _container.Resolve<IDatabaseManager<T>>(new
+            return _container.Resolve<IDatabaseManager<T>>(Arguments.FromProperties(new
                                     {
                                         uow = uow,
                                         repository = repository
-                                    });
+                                    }));
         }
 
 

@@ -9,7 +9,7 @@ namespace LORRIVEX.Framework.Helpers
     /// <summary>
     /// Description of MenuItemClickedEventArgs.
     /// </summary>
-    public class ItemNameClickedEventArgs:EventArgs
+    public partial class ItemNameClickedEventArgs:EventArgs
     {
         public string RequestedItemName { get; set; }
         /// <summary>

@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
 using System.Security.Principal;
 
 namespace LORRIVEX.Framework.Helpers
@@ -9,7 +11,7 @@ namespace LORRIVEX.Framework.Helpers
     /// Contains the events arguments for the item click event.
     /// </summary>
     [Serializable]
-    public class ItemNameClickedEventArgs : EventArgs
+    public partial class ItemNameClickedEventArgs : EventArgs
     {
         /// <summary>
         /// Gets or sets the name of the item.
@@ -212,6 +214,47 @@ namespace LORRIVEX.Framework.Helpers
 
     }
     #endregion LegacyFunctions
+
+    #region Functions
+
+    /// <summary>
+    /// General conversion functions.
+    /// </summary>
+    public static class Functions
+    {
+        /// <summary>
+        /// Returns the bytes as a hex string, two upper case digits a byte (e.g. { 0x0A, 0xFF } gives "0AFF").
+        /// </summary>
+        public static string GetHexStringFromByteArray(byte[] bytes)
+        {
+            return BitConverter.ToString(bytes).Replace("-", string.Empty);
+        }
+    }
+
+    #endregion Functions
+
+    #region OSFunctions
+
+    /// <summary>
+    /// Functions that read the operating system.
+    /// </summary>
+    public static class OSFunctions
+    {
+        /// <summary>
+        /// Returns the given number of bytes (at most 64) that identify this machine; they come from a hash of its name.
+        /// </summary>
+        public static byte[] GetHardwareIdentificationCode(int length)
+        {
+            byte[] code = new byte[length];
+            using (SHA512 sha = SHA512.Create())
+            {
+                Array.Copy(sha.ComputeHash(Encoding.UTF8.GetBytes(Environment.MachineName)), code, Math.Min(length, 64));
+            }
+            return code;
+        }
+    }
+
+    #endregion OSFunctions
 
     #region StartupHelper
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using LORRIVEX.Framework.Messaging.Entities;
 namespace LORRIVEX.Framework.Licencing
 {
     /// <summary>

@@ -1,5 +1,4 @@
 using LORRIVEX.Framework.CommunicationInterfaces;
-using LORRIVEX.Framework.Messaging.Entities;
 namespace LORRIVEX.Framework.Updater
 {
     /// <summary>

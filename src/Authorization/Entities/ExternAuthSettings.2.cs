@@ -1,11 +1,10 @@
 namespace LORRIVEX.Framework.Authorization.Entities
 {
-    public class ExternAuthSettings
+    public partial class ExternAuthSettings
     {
         /// <summary>
         /// Each external source has its own enabled flag and its own credentials.
         /// </summary>
-        public bool DomainEnabled { get; set; }
         public string DomainUsername { get; set; }
         public string DomainPassword { get; set; }
 

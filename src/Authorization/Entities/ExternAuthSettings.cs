@@ -13,7 +13,7 @@ namespace LORRIVEX.Framework.Authorization.Entities
 	/// A class for handling External Authentication Settings
 	/// </summary>
 	[Serializable]
-	public class ExternAuthSettings : AuthorizationEntityBase, INotifyPropertyChanged
+	public partial class ExternAuthSettings : AuthorizationEntityBase, INotifyPropertyChanged
 	{
 		/// <summary>
 		/// Occurs when the configuration of the external authentication has changed (e.g. the company changed the network or authentication settings

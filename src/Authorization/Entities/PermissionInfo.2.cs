@@ -13,22 +13,9 @@ namespace LORRIVEX.Framework.Authorization.Entities
     /// <summary>
     /// Description of PermissionInfo.
     /// </summary>
-    public class PermissionInfo:BaseEntityBase
+    public partial class PermissionInfo
     {
-        /// <summary>
-        /// By default every level except Grant can be granted; DefaultAccessLevel starts at None.
-        /// </summary>
-        public PermissionInfo()
-        {
-            GrantableAccessControl = AccessControl.Read | AccessControl.Modify | AccessControl.Create | AccessControl.Execute | AccessControl.Delete;
-        }
-
         #region PROPERTIES
-
-        /// <summary>
-        /// Permission lookups in User match on this id.
-        /// </summary>
-        public Int32 UniquePermissionId { get; set; }
 
         /// <summary>
         /// optional parameter to add permissions
@@ -42,20 +29,13 @@ namespace LORRIVEX.Framework.Authorization.Entities
 
         public string Caption { get; set; }
 
-        public string Description { get; set; }
-
-        /// <summary>
-        /// Default permission level if permission is not defined explicitly for role or user. All combinations allowed.
-        /// </summary>
-        public AccessControl DefaultAccessLevel { get; set; }
-
-
         public List<PermissionInfo> SubPermissions { get; set; }
 
         /// <summary>
-        /// Bitwise set of levels that may be handed out for this permission.
+        /// Bitwise set of levels that may be handed out for this permission. By default every
+        /// level except Grant can be granted.
         /// </summary>
-        public AccessControl GrantableAccessControl { get; set; }
+        public AccessControl GrantableAccessControl { get; set; } = AccessControl.Read | AccessControl.Modify | AccessControl.Create | AccessControl.Execute | AccessControl.Delete;
 
         [XmlIgnore]
         public string Icon { get; set; }

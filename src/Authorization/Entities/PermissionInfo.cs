@@ -10,7 +10,7 @@ namespace LORRIVEX.Framework.Authorization.Entities
 	/// Beinhaltet Informationen über eine Berechtigung und implementiert INotifyPropertyChanged
 	/// </summary>
 	[Serializable]
-	public class PermissionInfo : AuthorizationEntityBase
+	public partial class PermissionInfo : AuthorizationEntityBase
 	{
 		#region Eigenschaften
 

@@ -8,7 +8,7 @@ namespace LORRIVEX.Framework.Authorization.Entities
     /// function, and what the access level of that permission must be.
     /// </summary>
     [Serializable]
-    public class RequiredPermission : INotifyPropertyChanged
+    public partial class RequiredPermission : INotifyPropertyChanged
     {
         /// <summary>
         /// The event's backing field is left out of serialization, so listeners are not pulled into

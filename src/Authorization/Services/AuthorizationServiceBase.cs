@@ -6,7 +6,6 @@ using System.Linq;
 using System.Security.Cryptography;
 
 using LORRIVEX.Framework.Authorization.Entities;
-using LORRIVEX.Framework.Authorization.Helpers;
 using LORRIVEX.Framework.Authorization.Services;
 using LORRIVEX.Framework.Extensions;
 using LORRIVEX.Framework.Helpers;

@@ -1,0 +1,9 @@
+namespace LORRIVEX.Framework.Scheduler.Dtos
+{
+    /// <summary>
+    /// Transfer object of the scheduler managers.
+    /// </summary>
+    public class SchedulerDefinitionDto
+    {
+    }
+}
