@@ -3589,6 +3589,15 @@ namespace LORRIVEX.Framework.Resources
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to No end.
+        /// </summary>
+        public static string noend_recursivity {
+            get {
+                return ResourceManager.GetString("noend_recursivity", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to LORRIVEX - Info.
         /// </summary>
         public static string notification_header {
@@ -3643,6 +3652,15 @@ namespace LORRIVEX.Framework.Resources
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Number of executions.
+        /// </summary>
+        public static string numberofexecutions_recursivity {
+            get {
+                return ResourceManager.GetString("numberofexecutions_recursivity", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Start.
         /// </summary>
         public static string pager_first_page {
@@ -3684,6 +3702,15 @@ namespace LORRIVEX.Framework.Resources
         public static string pager_total_items {
             get {
                 return ResourceManager.GetString("pager_total_items", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Range of dates.
+        /// </summary>
+        public static string rangeofdates_recursivity {
+            get {
+                return ResourceManager.GetString("rangeofdates_recursivity", resourceCulture);
             }
         }
         
