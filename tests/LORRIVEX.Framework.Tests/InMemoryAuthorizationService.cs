@@ -8,6 +8,7 @@ namespace LORRIVEX.Framework.Tests
 {
     /// <summary>
     /// Storage in memory, as a caller of the library provides it by subclassing AuthorizationServiceBase.
+    /// Entities are told apart by reference, since unsaved entities share RecordId 0.
     /// </summary>
     internal class InMemoryAuthorizationService : AuthorizationServiceBase
     {
@@ -42,14 +43,14 @@ namespace LORRIVEX.Framework.Tests
 
         public override bool SaveUser(User user)
         {
-            if (!this.Users.Contains(user))
+            if (!this.Users.Any(x => ReferenceEquals(x, user)))
                 this.Users.Add(user);
             return true;
         }
 
         public override bool SaveRole(Role role)
         {
-            if (!this.Roles.Contains(role))
+            if (!this.Roles.Any(x => ReferenceEquals(x, role)))
                 this.Roles.Add(role);
             return true;
         }

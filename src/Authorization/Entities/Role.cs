@@ -220,8 +220,7 @@ namespace LORRIVEX.Framework.Authorization.Entities
 		{
 			RolePermission permission;
 
-			// For an existing entry the level is overwritten, but the entry is still appended
-			// again below, so the role's list can then hold it twice.
+			// For an existing entry only the level is overwritten; a new entry is appended.
 			if (HasPermission(permissionInfo))
 			{
 				permission = GetPermission(permissionInfo);
@@ -230,12 +229,11 @@ namespace LORRIVEX.Framework.Authorization.Entities
 			else
 			{
 				permission = new RolePermission(permissionInfo, accessLevel);
+				_permissions.Add(permission);
 			}
 
 			if (!permissionInfo.Permissions.Contains(permission))
 				permissionInfo.Permissions.Add(permission);
-
-			_permissions.Add(permission);
 			return permission;
 		}
 
@@ -248,16 +246,15 @@ namespace LORRIVEX.Framework.Authorization.Entities
 		public virtual AccessControl GetPermissionLevel(IList<PermissionInfo> availablePermissions, int permissionId)
 		{
 			AccessControl result = AccessControl.None;
-			// Role entries are matched by unique id, but the fallback compares the raw
-			// PermissionId, so the default applies only where both ids are equal. If neither gives
-			// exactly one match, the result is None.
+			// Role entries and the fallback default are both matched by unique id. If neither
+			// gives exactly one match, the result is None.
 			if (Permissions.Where(x => x.ReferredPermissionId == permissionId).ToList().Count == 1)
 			{
 				result = Permissions.Where(x => x.ReferredPermissionId == permissionId).ToList()[0].AccessLevel;
 			}
-			else if (availablePermissions.Where(x => x.PermissionId == permissionId).ToList().Count == 1)
+			else if (availablePermissions.Where(x => x.UniquePermissionId == permissionId).ToList().Count == 1)
 			{
-				result = availablePermissions.Where(x => x.PermissionId == permissionId).ToList()[0].DefaultAccessLevel;
+				result = availablePermissions.Where(x => x.UniquePermissionId == permissionId).ToList()[0].DefaultAccessLevel;
 			}
 			return result;
 		}

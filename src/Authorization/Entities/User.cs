@@ -549,9 +549,9 @@ namespace LORRIVEX.Framework.Authorization.Entities
                UserPermission toret=null;
                if(HasPermission(permissionInfo))
                {
-                   // Matches on PermissionInfo.PermissionId, while SetPermissionLevel and
-                   // GetPermissionLevel match on UniquePermissionId.
-                   toret=Permissions.First(p=>p.ReferredPermissionId==permissionInfo.PermissionId);
+                   // Matches on UniquePermissionId, which UserPermission stores, as
+                   // SetPermissionLevel and GetPermissionLevel do.
+                   toret=Permissions.First(p=>p.ReferredPermissionId==permissionInfo.UniquePermissionId);
                }
                return toret;
            }
@@ -576,7 +576,7 @@ namespace LORRIVEX.Framework.Authorization.Entities
                bool toret=false;
                if(permissionInfo!=null)
                {
-                   toret=Permissions.Any(p=>p.ReferredPermissionId==permissionInfo.PermissionId);
+                   toret=Permissions.Any(p=>p.ReferredPermissionId==permissionInfo.UniquePermissionId);
                }
 
                return toret;
