@@ -20,11 +20,11 @@ namespace LORRIVEX.Framework.Database
         /// <summary>
         /// Initializes a new instance of the <see cref="DatabaseManager&lt;T&gt;"/> class.
         /// </summary>
-        /// <param name="dataRepository">The data repository.</param>
-        public DatabaseManager(IDataRepository dataRepository)
+        /// <param name="repository">The data repository.</param>
+        public DatabaseManager(IDataRepository repository)
         {
             // A null repository is not rejected here and only fails on the first operation.
-            _databaseRepository = dataRepository;
+            _databaseRepository = repository;
         }
         #endregion DatabaseManager(IDatabaseConnection connection)
 
