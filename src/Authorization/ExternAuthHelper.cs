@@ -54,11 +54,13 @@ namespace LORRIVEX.Framework.Authorization
                     GroupPrincipal testGroup = new GroupPrincipal(context, "*");
 
                     // create your principal searcher passing in the QBE principal   
-                    var srch = new PrincipalSearcher(testGroup);
-
-                    foreach (var found in srch.FindAll())
+                    using (var srch = new PrincipalSearcher(testGroup))
+                    using (var results = srch.FindAll())
                     {
-                        groupList.Add(found.Name);
+                        foreach (var found in results)
+                        {
+                            groupList.Add(found.Name);
+                        }
                     }
 
                 }
@@ -90,11 +92,13 @@ namespace LORRIVEX.Framework.Authorization
                     GroupPrincipal testGroup = new GroupPrincipal(context, "*");
 
                     // create your principal searcher passing in the QBE principal   
-                    var srch = new PrincipalSearcher(testGroup);
-
-                    foreach (var found in srch.FindAll())
+                    using (var srch = new PrincipalSearcher(testGroup))
+                    using (var results = srch.FindAll())
                     {
-                        groupList.Add(new ExternalGroupItem { Name = found.Name, DistinguishedName = found.DistinguishedName });
+                        foreach (var found in results)
+                        {
+                            groupList.Add(new ExternalGroupItem { Name = found.Name, DistinguishedName = found.DistinguishedName });
+                        }
                     }
 
                 }
@@ -132,38 +136,43 @@ namespace LORRIVEX.Framework.Authorization
                     {
                         // Get all groups first
                         GroupPrincipal testGroup = new GroupPrincipal(context, "*");
-                        PrincipalSearcher searchFilter = new PrincipalSearcher(testGroup);
-
-                        PrincipalSearchResult<Principal> userPrincipals = searchFilter.FindAll();
-
-                        foreach (Principal principal in userPrincipals)
+                        using (PrincipalSearcher groupSearcher = new PrincipalSearcher(testGroup))
+                        using (PrincipalSearchResult<Principal> userPrincipals = groupSearcher.FindAll())
                         {
-                            if (principal is GroupPrincipal)
+                            foreach (Principal principal in userPrincipals)
                             {
-                                allGroups.Add(principal as GroupPrincipal);
-                            }
-                        }
-
-                        // A separate context on the same type and name is used for the user
-                        // search.
-                        PrincipalContext tempContext = new PrincipalContext(context.ContextType, context.Name);
-                        UserPrincipal user = new UserPrincipal(tempContext);
-                        user.SamAccountName = userName;
-
-                        searchFilter = new PrincipalSearcher(user);
-                        Principal up = searchFilter.FindOne();
-
-                        if (up != null && up is UserPrincipal)
-                        {
-                            PrincipalSearchResult<Principal> currentUserGroups = (up as UserPrincipal).GetGroups();
-
-                            foreach (GroupPrincipal currentUserGroup in currentUserGroups)
-                            {
-                                // Only groups that the "*" search also found are kept, so groups
-                                // outside the context's scope are filtered out.
-                                if (allGroups.Contains(currentUserGroup))
+                                if (principal is GroupPrincipal)
                                 {
-                                    groups.Add(currentUserGroup.Name);
+                                    allGroups.Add(principal as GroupPrincipal);
+                                }
+                            }
+
+                            // A separate context on the same type and name is used for the user
+                            // search.
+                            using (PrincipalContext tempContext = new PrincipalContext(context.ContextType, context.Name))
+                            {
+                                UserPrincipal user = new UserPrincipal(tempContext);
+                                user.SamAccountName = userName;
+
+                                using (PrincipalSearcher searchFilter = new PrincipalSearcher(user))
+                                {
+                                    Principal up = searchFilter.FindOne();
+
+                                    if (up != null && up is UserPrincipal)
+                                    {
+                                        using (PrincipalSearchResult<Principal> currentUserGroups = (up as UserPrincipal).GetGroups())
+                                        {
+                                            foreach (GroupPrincipal currentUserGroup in currentUserGroups)
+                                            {
+                                                // Only groups that the "*" search also found are kept, so
+                                                // groups outside the context's scope are filtered out.
+                                                if (allGroups.Contains(currentUserGroup))
+                                                {
+                                                    groups.Add(currentUserGroup.Name);
+                                                }
+                                            }
+                                        }
+                                    }
                                 }
                             }
                         }

@@ -9,7 +9,7 @@ namespace System.DirectoryServices.AccountManagement
     /// <summary>
     /// Finds the principals that match an example principal.
     /// </summary>
-    public class PrincipalSearcher
+    public class PrincipalSearcher : IDisposable
     {
         private readonly Principal _queryFilter;
 
@@ -27,12 +27,16 @@ namespace System.DirectoryServices.AccountManagement
         {
             return this._queryFilter.FindMatches().FirstOrDefault();
         }
+
+        public void Dispose()
+        {
+        }
     }
 
     /// <summary>
     /// The principals a search found.
     /// </summary>
-    public class PrincipalSearchResult<T> : IEnumerable<T>
+    public class PrincipalSearchResult<T> : IEnumerable<T>, IDisposable
     {
         private readonly List<T> _items;
 
@@ -49,6 +53,10 @@ namespace System.DirectoryServices.AccountManagement
         IEnumerator IEnumerable.GetEnumerator()
         {
             return this.GetEnumerator();
+        }
+
+        public void Dispose()
+        {
         }
     }
 }

@@ -28,6 +28,26 @@ namespace LORRIVEX.Framework.Tests
 
             Assert.True(app.AddPermission(new PermissionInfo(app) { PermissionId = 5 }));
             Assert.False(app.AddPermission(new PermissionInfo(app) { PermissionId = 5 }));
+            Assert.Single(app.Permissions);
+        }
+
+        [Fact]
+        public void ApplicationsOrderByIdAfterNullAndRefuseOtherTypes()
+        {
+            var app = new SoftwareApplication("App", 2);
+
+            Assert.True(app.CompareTo(new SoftwareApplication("Other", 3)) < 0);
+            Assert.Equal(1, app.CompareTo(null));
+            Assert.Throws<ArgumentException>(() => app.CompareTo("App"));
+        }
+
+        [Fact]
+        public void EqualPermissionsShareAHashCode()
+        {
+            var app = new SoftwareApplication("App", 2);
+            var permissions = new HashSet<PermissionInfo> { new PermissionInfo(app) { PermissionId = 5, RecordId = 1 } };
+
+            Assert.Contains(new PermissionInfo(app) { PermissionId = 5 }, permissions);
         }
 
         [Fact]

@@ -143,14 +143,18 @@ namespace LORRIVEX.Framework.Tests
             var clerkRole = new Role { RoleId = 2, ParentRole = admin };
             var clerk = new User { UserId = 2, Role = clerkRole };
             var colleague = new User { UserId = 3, Role = clerkRole };
+            var administrator = new User { UserId = 4 };
 
             Assert.False(clerk.CanBeHandledByCurrentUser(this._available, null, special));
             Assert.True(clerk.CanBeHandledByCurrentUser(this._available, new User { UserId = 1, Role = admin }, special));
             Assert.True(clerk.CanBeHandledByCurrentUser(this._available, clerk, special));
             Assert.False(clerk.CanBeHandledByCurrentUser(this._available, colleague, special));
+            Assert.False(administrator.CanBeHandledByCurrentUser(this._available, colleague, special));
+            Assert.False(clerk.CanBeHandledByCurrentUser(this._available, administrator, special));
 
             clerkRole.AddPermission(this._userManagement, AccessControl.Read | AccessControl.Modify);
             Assert.True(clerk.CanBeHandledByCurrentUser(this._available, colleague, special));
+            Assert.True(administrator.CanBeHandledByCurrentUser(this._available, colleague, special));
         }
     }
 }

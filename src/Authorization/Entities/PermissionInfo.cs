@@ -204,7 +204,7 @@ namespace LORRIVEX.Framework.Authorization.Entities
 
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return UniquePermissionId.GetHashCode();
 		}
 
 		#endregion Override

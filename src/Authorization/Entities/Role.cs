@@ -386,8 +386,8 @@ namespace LORRIVEX.Framework.Authorization.Entities
 		}
 
 		/// <summary>
-		/// Walks up the parent chain; a role is not its own child. A cycle in the parents would
-		/// loop forever, and a null role throws once any parent exists.
+		/// Walks up the parent chain; a role is not its own child, nor a child of a null role
+		/// (administrator). A cycle in the parents would loop forever.
 		/// </summary>
 		public virtual bool IsChildOf(Role role)
 		{
@@ -395,7 +395,7 @@ namespace LORRIVEX.Framework.Authorization.Entities
 
 			Role par = ParentRole;
 
-			while (par != null)
+			while (par != null && role != null)
 			{
 				if (par.RoleId == role.RoleId)
 				{

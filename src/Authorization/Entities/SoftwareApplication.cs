@@ -126,9 +126,11 @@ namespace LORRIVEX.Framework.Authorization.Entities
 			}
 			else
 			{
-				// A non-SoftwareApplication argument makes this method call itself with the same
-				// argument, recursing until the stack overflows.
-				result = CompareTo(obj);
+				// Any application follows null; an object of another type cannot be ordered
+				// against an application.
+				if (obj != null)
+					throw new ArgumentException("Object is not a SoftwareApplication.", "obj");
+				result = 1;
 			}
 			return result;
 		}
@@ -146,14 +148,15 @@ namespace LORRIVEX.Framework.Authorization.Entities
 		{
 			bool result = true;
 
-			// A duplicate PermissionId is logged and false is returned, yet the permission is
-			// still added.
+			// A duplicate PermissionId is logged and false is returned; the permission is not
+			// added.
 			if (_permissionInfos.Any(p => p.PermissionId == permission.PermissionId))
 			{
                 ApplicationLogger.LogWarning("Could not add permission to application because the permission id is already used: " + permission.PermissionId);
                 result = false;
 			}
-			_permissionInfos.Add(permission);
+			else
+				_permissionInfos.Add(permission);
 			return result;
 		}
 	}

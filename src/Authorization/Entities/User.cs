@@ -592,12 +592,13 @@ namespace LORRIVEX.Framework.Authorization.Entities
            public virtual bool CanBeHandledByCurrentUser(IList<PermissionInfo> availablePermissions, User currentlyLoggedInUser, int[] specialPermissionIds)
            {
                // A null current user is always refused; when this user's role is a child of the
-               // current user's role, the result is true without any permission check.
+               // current user's role, the result is true without any permission check. A user
+               // without a role (administrator) is no child of any role.
                bool toret = true;
                if(currentlyLoggedInUser!=null)
                {
                    //Not possible to handle users with role superior to activeUser.Role or system role IDs.
-                   if(!this.Role.IsChildOf( currentlyLoggedInUser.Role))
+                   if(this.Role==null || !this.Role.IsChildOf( currentlyLoggedInUser.Role))
                    {
                        bool permissionGranted;
                        // Users may always handle themselves; otherwise Modify on
