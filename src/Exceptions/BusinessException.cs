@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 
 namespace LORRIVEX.Framework.Exceptions
 {
@@ -56,6 +57,13 @@ namespace LORRIVEX.Framework.Exceptions
         {
         }
 
+        /// <summary>
+        /// Restores a serialized business exception.
+        /// </summary>
+        protected BusinessException(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+        }
 
         #endregion
     }

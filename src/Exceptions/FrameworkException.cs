@@ -117,7 +117,30 @@ namespace LORRIVEX.Framework.Exceptions
             this.ErrorCode = errorCode;
         }
 
+        /// <summary>
+        /// Restores a serialized exception with its error code, raw message and resource type.
+        /// </summary>
+        /// <param name="info"></param>
+        /// <param name="context"></param>
+        protected FrameworkException(SerializationInfo info, StreamingContext context) : base(info, context)
+        {
+            this.ErrorCode = info.GetInt32("ErrorCode");
+            this._rawMessage = info.GetString("RawMessage");
+            this.CustomResourceType = (Type)info.GetValue("CustomResourceType", typeof(Type));
+        }
+
         #endregion
+
+        /// <summary>
+        /// Stores the error code, raw message and resource type next to the exception's own data.
+        /// </summary>
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("ErrorCode", this.ErrorCode);
+            info.AddValue("RawMessage", this._rawMessage);
+            info.AddValue("CustomResourceType", this.CustomResourceType, typeof(Type));
+        }
 
         /// <summary>
         /// Retrieves the localized message for the <see cref="ErrorCode"/>.

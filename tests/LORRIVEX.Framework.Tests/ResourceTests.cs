@@ -1,7 +1,10 @@
 using System.ComponentModel.DataAnnotations;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization.Formatters.Binary;
+using LORRIVEX.Framework.CommunicationInterfaces.Exceptions;
 using LORRIVEX.Framework.Exceptions;
 using LORRIVEX.Framework.Helpers;
 using LORRIVEX.Framework.Properties;
@@ -22,6 +25,23 @@ namespace LORRIVEX.Framework.Tests
         {
             Assert.Equal("The specified role ID is already in use.", new FrameworkException(1102001, "raw").Message);
             Assert.Equal("raw", new FrameworkException(424242, "raw").Message);
+        }
+
+        [Fact]
+        public void FrameworkExceptionsSurviveSerialization()
+        {
+            var formatter = new BinaryFormatter();
+            using (var stream = new MemoryStream())
+            {
+                formatter.Serialize(stream, new BusinessException(424242, "raw"));
+                formatter.Serialize(stream, new CommunicationInterfaceTimeoutException(1102001, "Ping"));
+                stream.Position = 0;
+                var business = (BusinessException)formatter.Deserialize(stream);
+                var timeout = (CommunicationInterfaceTimeoutException)formatter.Deserialize(stream);
+
+                Assert.Equal(new object[] { 424242, "raw" }, new object[] { business.ErrorCode, business.Message });
+                Assert.Equal(new object[] { "Ping", "The specified role ID is already in use." }, new object[] { timeout.CommandName, timeout.Message });
+            }
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 using LORRIVEX.Framework.Exceptions;
 
 namespace LORRIVEX.Framework.CommunicationInterfaces.Exceptions
@@ -21,6 +22,21 @@ namespace LORRIVEX.Framework.CommunicationInterfaces.Exceptions
             : base(1102001, message)
         {
             this.CommandName = commandName;
+        }
+
+        /// <summary>
+        /// Restores a serialized exception with its command name.
+        /// </summary>
+        protected CommunicationInterfaceCommandNotSupportedException(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            this.CommandName = info.GetString("CommandName");
+        }
+
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("CommandName", this.CommandName);
         }
     }
 }

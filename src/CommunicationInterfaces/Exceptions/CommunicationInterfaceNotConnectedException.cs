@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 using LORRIVEX.Framework.Exceptions;
 
 namespace LORRIVEX.Framework.CommunicationInterfaces.Exceptions
@@ -18,5 +19,13 @@ namespace LORRIVEX.Framework.CommunicationInterfaces.Exceptions
 		}
 
 		#endregion Public Constructors
+
+		/// <summary>
+		/// Restores a serialized exception.
+		/// </summary>
+		protected CommunicationInterfaceNotConnectedException( SerializationInfo info, StreamingContext context )
+			: base( info, context )
+		{
+		}
 	}
 }

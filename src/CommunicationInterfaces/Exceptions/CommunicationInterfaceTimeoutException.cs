@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 using LORRIVEX.Framework.Exceptions;
 
 
@@ -32,6 +33,21 @@ namespace LORRIVEX.Framework.CommunicationInterfaces.Exceptions
             this.CommandName = commandName;
         }
 
+        /// <summary>
+        /// Restores a serialized exception with its command name.
+        /// </summary>
+        protected CommunicationInterfaceTimeoutException(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            this.CommandName = info.GetString("CommandName");
+        }
+
         #endregion
+
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("CommandName", this.CommandName);
+        }
     }
 }
