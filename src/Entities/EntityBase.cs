@@ -102,9 +102,9 @@ namespace LORRIVEX.Framework.Entities
         /// <returns>A hash code based on the RecordId for the current System.Object.</returns>
         public override int GetHashCode()
         {
-            // A null RecordId throws here; the hash also changes when the id is assigned, so do
-            // not keep unsaved entities in hash sets.
-            return this.RecordId.GetHashCode();
+            // A null RecordId hashes to 0; the hash changes when the id is assigned, so do not
+            // keep unsaved entities in hash sets.
+            return this.RecordId == null ? 0 : this.RecordId.GetHashCode();
         }
 
         /// <summary>
@@ -121,7 +121,7 @@ namespace LORRIVEX.Framework.Entities
             if (obj == null || !obj.GetType().Equals(this.GetType()))
                 return false;
 
-            return ((EntityBase<T>)obj).RecordId.Equals(this.RecordId);
+            return object.Equals(((EntityBase<T>)obj).RecordId, this.RecordId);
         }
 
         #region virtual object Clone()

@@ -30,6 +30,10 @@ namespace LORRIVEX.Framework.Tests
         {
         }
 
+        private class Note : EntityBase<string>
+        {
+        }
+
         [Fact]
         public void ChangesMarkTheEntityModified()
         {
@@ -55,6 +59,8 @@ namespace LORRIVEX.Framework.Tests
             Assert.Equal(first.GetHashCode(), new Customer { RecordId = 4 }.GetHashCode());
             Assert.NotEqual(first, new Customer { RecordId = 5, Name = "Ann" });
             Assert.False(first.Equals(new Supplier { RecordId = 4 }));
+            Assert.False(new Note { RecordId = "a" }.Equals(new Note()));
+            Assert.Contains(new Note(), new HashSet<Note> { new Note() });
         }
 
         [Fact]
