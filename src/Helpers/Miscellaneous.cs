@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Security.Principal;
 
 namespace LORRIVEX.Framework.Helpers
@@ -121,9 +122,10 @@ namespace LORRIVEX.Framework.Helpers
             System.IO.Stream stream = GetType().Assembly.GetManifestResourceStream("LORRIVEX.Framework.Resources.Flags." + resourceName);
             if (stream != null)
             {
-                image = new System.Drawing.Bitmap(stream);
-                // Closing the stream after constructing the Bitmap matches how this code handles
-                // both lookups.
+                // The image is copied, so it no longer needs the stream that is closed here; the
+                // same is done for both lookups.
+                using (System.Drawing.Bitmap loaded = new System.Drawing.Bitmap(stream))
+                    image = new System.Drawing.Bitmap(loaded);
                 stream.Close();
             }
             else
@@ -133,7 +135,8 @@ namespace LORRIVEX.Framework.Helpers
                 stream = GetType().Assembly.GetManifestResourceStream("LORRIVEX.Framework.Resources.Flags." + resourceName);
                 if (stream != null)
                 {
-                    image = new System.Drawing.Bitmap(stream);
+                    using (System.Drawing.Bitmap loaded = new System.Drawing.Bitmap(stream))
+                        image = new System.Drawing.Bitmap(loaded);
                     stream.Close();
                 }
             }
@@ -281,10 +284,10 @@ namespace LORRIVEX.Framework.Helpers
         {
             var parameterString = string.Empty;
 
-            // Arguments are joined with spaces without quoting, so an argument that contains
-            // spaces splits on restart.
+            // Each argument is quoted, with its quotes and the backslashes before them escaped, so
+            // an argument that contains spaces arrives whole on restart.
             if (parameters != null && parameters.Length > 0)
-                parameterString = string.Join(" ", parameters);
+                parameterString = string.Join(" ", parameters.Select(p => "\"" + Regex.Replace(Regex.Replace(p, @"(\\*)""", @"$1$1\"""), @"(\\+)$", "$1$1") + "\""));
 
             string exeName = Process.GetCurrentProcess().MainModule.FileName;
             ProcessStartInfo startInfo = new ProcessStartInfo(exeName);
