@@ -117,9 +117,9 @@ namespace LORRIVEX.Framework.Updater
                 }
                 catch (Exception ex)
                 {
-                    // Failures to start the process are logged and swallowed, so callers see no
-                    // exception from this step.
+                    // Failures to start the process are logged and passed on to the caller.
                     ApplicationLogger.LogError("", ex);
+                    throw;
                 }
             }
             else

@@ -392,8 +392,7 @@ namespace LORRIVEX.Framework.Updater
                 }
 
                 sb.Append("<Obligatory value=\"" + (this.Obligatory ? "1" : "0") + "\"></Obligatory>");
-                // These two values are written without escaping, unlike the other fields.
-                sb.Append("<FileSystem><Type value=\"" + this.FileSystemType + "\"></Type><Version value=\"" + this.FileSystemVersion + "\"></Version></FileSystem>");
+                sb.Append("<FileSystem><Type value=\"" + this.EscapeXMLString(this.FileSystemType) + "\"></Type><Version value=\"" + this.EscapeXMLString(this.FileSystemVersion) + "\"></Version></FileSystem>");
 
                 sb.Append("</Conditions>");
                 sb.Append("</UpdateInfo>");
