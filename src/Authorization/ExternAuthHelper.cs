@@ -137,9 +137,9 @@ namespace LORRIVEX.Framework.Authorization
                         // Get all groups first
                         GroupPrincipal testGroup = new GroupPrincipal(context, "*");
                         using (PrincipalSearcher groupSearcher = new PrincipalSearcher(testGroup))
-                        using (PrincipalSearchResult<Principal> userPrincipals = groupSearcher.FindAll())
+                        using (PrincipalSearchResult<Principal> groupPrincipals = groupSearcher.FindAll())
                         {
-                            foreach (Principal principal in userPrincipals)
+                            foreach (Principal principal in groupPrincipals)
                             {
                                 if (principal is GroupPrincipal)
                                 {
@@ -154,9 +154,9 @@ namespace LORRIVEX.Framework.Authorization
                                 UserPrincipal user = new UserPrincipal(tempContext);
                                 user.SamAccountName = userName;
 
-                                using (PrincipalSearcher searchFilter = new PrincipalSearcher(user))
+                                using (PrincipalSearcher userSearcher = new PrincipalSearcher(user))
                                 {
-                                    Principal up = searchFilter.FindOne();
+                                    Principal up = userSearcher.FindOne();
 
                                     if (up != null && up is UserPrincipal)
                                     {

@@ -625,13 +625,13 @@ namespace LORRIVEX.Framework.Authorization.Entities
 				{
 					// The byte cast assumes AccessControl fits in eight bits; higher flags would
 					// be lost.
-					byte Level = (byte)permission.AccessLevel;
-					RolePermission parentRole = ParentRole.GetPermission(permission.ReferredPermissionId);
-					if (parentRole != null)
+					byte level = (byte)permission.AccessLevel;
+					RolePermission parentPermission = ParentRole.GetPermission(permission.ReferredPermissionId);
+					if (parentPermission != null)
 					{
-						byte parentLevel = (byte)parentRole.AccessLevel;
-						Level &= parentLevel;
-						permission.AccessLevel = (AccessControl)Level;
+						byte parentLevel = (byte)parentPermission.AccessLevel;
+						level &= parentLevel;
+						permission.AccessLevel = (AccessControl)level;
 					}
 				}
 			}

@@ -38,7 +38,6 @@ namespace LORRIVEX.Framework.Authorization.Services
         /// </summary>
         protected virtual PermissionInfo[] GetSpecialPermissions()
         {
-            List<PermissionInfo> specialPermissions = new List<PermissionInfo>();
             SoftwareApplication app = new SoftwareApplication() { ApplicationId = this.AuthorizationApplicationId, ApplicationName = LocalizableStrings.authorization_applicationgeneral, Version = new Version(1, 0, 0) };
             PermissionInfo rolePermission = new PermissionInfo(app);
             rolePermission.DefaultAccessLevel = AccessControl.None;
@@ -116,7 +115,7 @@ namespace LORRIVEX.Framework.Authorization.Services
                 u.PasswordHash = this.CalculatePasswordHash(this.SystemUserPassword);
                 u.DisplayName = "SYSTEM User";
                 u.Role = role;
-                if(!IsUserIdFree(1, u))
+                if(!IsUserIdFree(this.SystemUserId, u))
                 {
                     ApplicationLogger.LogError("Could not create the Service user. The user id is not free any more.");
                     throw new ArgumentException("Cannot create the Service user. The user id is not free any more.");
@@ -409,11 +408,8 @@ namespace LORRIVEX.Framework.Authorization.Services
 
         public virtual bool Logout()
         {
-            bool success = false;
-
             this.CurrentUser = null;
-            success = true;
-            return success;
+            return true;
         }
 
 
