@@ -84,11 +84,9 @@ namespace LORRIVEX.Framework.Helpers
         {
             get
             {
-                System.Drawing.Bitmap image = null;
                 // A new Bitmap is loaded on every read, and null is returned when no flag resource
                 // exists.
-                image = GetCultureIcon();
-                return image;
+                return GetCultureIcon();
             }
         }
         #endregion Propertise

@@ -31,7 +31,7 @@ namespace LORRIVEX.Framework.Updater
         {
             get
             {
-                lock (_threadSemaphore)
+                lock (_cancelLock)
                 {
                     return _cancelRequested;
                 }
@@ -59,7 +59,7 @@ namespace LORRIVEX.Framework.Updater
         {
         }//PackageBase
 
-        private object _threadSemaphore = new object();
+        private object _cancelLock = new object();
 
         /// <summary>
         /// Files always ends up non-null: an empty list unless a list is supplied. A null

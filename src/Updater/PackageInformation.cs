@@ -297,11 +297,11 @@ namespace LORRIVEX.Framework.Updater
                 {
                     // System.Version needs two to four numeric parts; e.g. "1.2.10" is newer than
                     // "1.2.9" because parts are compared as numbers, not text.
-                    Version currentVersion = new Version(firstPackage.Version);
-                    Version fvVersion = new Version(secondPackage.Version);
+                    Version firstVersion = new Version(firstPackage.Version);
+                    Version secondVersion = new Version(secondPackage.Version);
 
                     // Equal versions are not newer.
-                    if (fvVersion > currentVersion)
+                    if (secondVersion > firstVersion)
                     {
                         result = true;
                     }
@@ -396,8 +396,6 @@ namespace LORRIVEX.Framework.Updater
 
                 sb.Append("</Conditions>");
                 sb.Append("</UpdateInfo>");
-
-                sb.Append("");
             }
             catch (Exception ex)
             {
