@@ -134,8 +134,7 @@ namespace LORRIVEX.Framework.Entities
         {
             // This is a shallow copy, so references and PropertyChanged subscribers are shared
             // with the original.
-            EntityBase<T> cloned = (EntityBase<T>)this.MemberwiseClone();
-            return cloned;
+            return this.MemberwiseClone();
         }
 
         #endregion
