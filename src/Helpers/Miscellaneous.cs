@@ -118,25 +118,18 @@ namespace LORRIVEX.Framework.Helpers
             // Embedded resource names are the default namespace plus folder path plus file name,
             // joined with dots.
             System.IO.Stream stream = GetType().Assembly.GetManifestResourceStream("LORRIVEX.Framework.Resources.Flags." + resourceName);
-            if (stream != null)
-            {
-                // The image is copied, so it no longer needs the stream that is closed here; the
-                // same is done for both lookups.
-                using (System.Drawing.Bitmap loaded = new System.Drawing.Bitmap(stream))
-                    image = new System.Drawing.Bitmap(loaded);
-                stream.Close();
-            }
-            else
+            if (stream == null)
             {
                 //use the two-letter culture name as an alternative (like fr for fr-CA)
                 resourceName = CultureInfo.Name.Substring(0, 2) + "_16x16.png";
                 stream = GetType().Assembly.GetManifestResourceStream("LORRIVEX.Framework.Resources.Flags." + resourceName);
-                if (stream != null)
-                {
-                    using (System.Drawing.Bitmap loaded = new System.Drawing.Bitmap(stream))
-                        image = new System.Drawing.Bitmap(loaded);
-                    stream.Close();
-                }
+            }
+            if (stream != null)
+            {
+                // The image is copied, so it no longer needs the stream that is closed here.
+                using (System.Drawing.Bitmap loaded = new System.Drawing.Bitmap(stream))
+                    image = new System.Drawing.Bitmap(loaded);
+                stream.Close();
             }
             return image;
         }
